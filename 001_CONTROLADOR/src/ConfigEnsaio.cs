@@ -150,8 +150,8 @@ namespace CONTROLADOR
     }
 
     /// <summary>
-    /// p_min/p_max are the power limits of testers 105 and 54; pap_* the apparent (VA) limits
-    /// of the others.
+    /// p_min/p_max are the power limits of testers 105 and 54; pap_* the apparent (VA) and
+    /// pat_* the active (W) limits of the others.
     /// </summary>
     public class ConfigMedidaTF
     {
@@ -166,5 +166,7 @@ namespace CONTROLADOR
         public int p_max;
         public int pap_min;
         public int pap_max;
+        public int pat_min;
+        public int pat_max;
     }
 }

@@ -570,14 +570,14 @@ namespace CONTROLADOR
 
                 offset += lineHeight;
 
-                // Each line fills one position, 1 to 4. It prints the first test, in the order HP,
-                // IR, GB, LC, TF, whose order number matches that position. Positions above 4 are
-                // never printed, and if two tests share a number, only the first in that chain
-                // appears.
+                // Each line fills one position, 1 to 5. It prints the first test, in the order HP,
+                // IR, GB, LC, TF, whose order number matches that position. If two tests share a
+                // number, only the first in that chain appears.
                 if (resultado.ordemHP == 1) geraPDFHP(); else if (resultado.ordemIR == 1) geraPDFIR(); else if (resultado.ordemGB == 1) geraPDFGB(); else if (resultado.ordemLC == 1) geraPDFLC(); else if (resultado.ordemTF == 1) geraPDFTF();
                 if (resultado.ordemHP == 2) geraPDFHP(); else if (resultado.ordemIR == 2) geraPDFIR(); else if (resultado.ordemGB == 2) geraPDFGB(); else if (resultado.ordemLC == 2) geraPDFLC(); else if (resultado.ordemTF == 2) geraPDFTF();
                 if (resultado.ordemHP == 3) geraPDFHP(); else if (resultado.ordemIR == 3) geraPDFIR(); else if (resultado.ordemGB == 3) geraPDFGB(); else if (resultado.ordemLC == 3) geraPDFLC(); else if (resultado.ordemTF == 3) geraPDFTF();
                 if (resultado.ordemHP == 4) geraPDFHP(); else if (resultado.ordemIR == 4) geraPDFIR(); else if (resultado.ordemGB == 4) geraPDFGB(); else if (resultado.ordemLC == 4) geraPDFLC(); else if (resultado.ordemTF == 4) geraPDFTF();
+                if (resultado.ordemHP == 5) geraPDFHP(); else if (resultado.ordemIR == 5) geraPDFIR(); else if (resultado.ordemGB == 5) geraPDFGB(); else if (resultado.ordemLC == 5) geraPDFLC(); else if (resultado.ordemTF == 5) geraPDFTF();
 
                 gfx.DrawLine(penTabela, 50, offset, 545, offset);
 
@@ -1006,11 +1006,14 @@ namespace CONTROLADOR
                 if (mostraObs)
                     if (!string.IsNullOrEmpty(ensaio.configLC.medidas[i].observacao))
                         lines++;
-                // Four lines are reserved for configuration. That matches these testers (label + 3
-                // lines) and the others without the three-phase line. When the three-phase line is
-                // added, the row draws one line more than reserved.
+                // Configuration takes the label + 3 lines, and one more for the three-phase line
+                // of the testers other than these two.
                 if (mostraConfig)
+                {
                     lines += 4;
+                    if (resultado.testador != 105 && resultado.testador != 54 && ensaio.configLC.temModTrif)
+                        lines++;
+                }
                 if (mostraInstru)
                 {
                     if (gfx.MeasureString(ensaio.configLC.medidas[i].instrucao, fontInstrucao).Width <= 341)
@@ -1145,8 +1148,15 @@ namespace CONTROLADOR
             for (int i = 0; i < resultado.resultadoTF.quantMedidas; i++)
             {
                 lines = 1;
+                // Configuration takes the label + 1 line for these testers, label + 2 for the
+                // others.
                 if (mostraConfig)
-                    lines += 2;
+                {
+                    if (resultado.testador == 105 || resultado.testador == 54)
+                        lines += 2;
+                    else
+                        lines += 3;
+                }
                 if (mostraInstru)
                 {
                     if (gfx.MeasureString(ensaio.configTF.medidas[i].instrucao, fontInstrucao).Width <= 341)
@@ -1168,14 +1178,13 @@ namespace CONTROLADOR
                 gfx.DrawString(ordem.ToString(), fontTexto, XBrushes.Black, new XRect(50, offset, 50, lineHeight * lines), XStringFormats.Center);
                 ordem++;
 
-                // Codes 3 and 4 both show as over the current maximum. Codes not listed leave the
-                // result cell empty.
+                // Codes not listed leave the result cell empty.
                 if (resultado.resultadoTF.medidas[i].resultado == 0)
                     gfx.DrawString("Aprovado", fontTexto, XBrushes.Black, new XRect(445, offset, 100, lineHeight * lines), XStringFormats.Center);
                 else if (resultado.resultadoTF.medidas[i].resultado == 3)
                     gfx.DrawString("Reprovado-IMAX", fontTexto, XBrushes.Black, new XRect(445, offset, 100, lineHeight * lines), XStringFormats.Center);
                 else if (resultado.resultadoTF.medidas[i].resultado == 4)
-                    gfx.DrawString("Reprovado-IMAX", fontTexto, XBrushes.Black, new XRect(445, offset, 100, lineHeight * lines), XStringFormats.Center);
+                    gfx.DrawString("Reprovado-IMIN", fontTexto, XBrushes.Black, new XRect(445, offset, 100, lineHeight * lines), XStringFormats.Center);
                 else if (resultado.resultadoTF.medidas[i].resultado == 1)
                     gfx.DrawString("Reprovado-VMAX", fontTexto, XBrushes.Black, new XRect(445, offset, 100, lineHeight * lines), XStringFormats.Center);
                 else if (resultado.resultadoTF.medidas[i].resultado == 2)
@@ -1204,7 +1213,7 @@ namespace CONTROLADOR
                     {
                         gfx.DrawString("Tensão: " + ensaio.configTF.medidas[i].v_min.ToString() + "V a " + ensaio.configTF.medidas[i].v_max.ToString() + "V  Corrente: " + ensaio.configTF.medidas[i].i_min.ToString() + "A a " + ensaio.configTF.medidas[i].i_max.ToString() + "A  FP: " + ensaio.configTF.medidas[i].fp_min.ToString() + "  a " + ensaio.configTF.medidas[i].fp_max.ToString(), fontTexto, XBrushes.Black, new XRect(104, offset, 495, lineHeight), XStringFormats.TopLeft);
                         offset += lineHeight;
-                        gfx.DrawString("Pot. ativa: " + ensaio.configTF.medidas[i].pap_min.ToString() + "W a " + ensaio.configTF.medidas[i].pap_max.ToString() + "W  Pot. aparente: " + ensaio.configTF.medidas[i].pap_min.ToString() + "VA a " + ensaio.configTF.medidas[i].pap_max.ToString() + "VA", fontTexto, XBrushes.Black, new XRect(104, offset, 495, lineHeight), XStringFormats.TopLeft);
+                        gfx.DrawString("Pot. ativa: " + ensaio.configTF.medidas[i].pat_min.ToString() + "W a " + ensaio.configTF.medidas[i].pat_max.ToString() + "W  Pot. aparente: " + ensaio.configTF.medidas[i].pap_min.ToString() + "VA a " + ensaio.configTF.medidas[i].pap_max.ToString() + "VA", fontTexto, XBrushes.Black, new XRect(104, offset, 495, lineHeight), XStringFormats.TopLeft);
                         offset += lineHeight;
                     }
                 }
