@@ -38,7 +38,7 @@ namespace CONTROLADOR
 
     public class ConfigHP
     {
-        public ConfigMedidaHP[] medidas = new ConfigMedidaHP[0];
+        public ConfigMedidaHP[] medidas;
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ namespace CONTROLADOR
 
     public class ConfigIR
     {
-        public ConfigMedidaIR[] medidas = new ConfigMedidaIR[0];
+        public ConfigMedidaIR[] medidas;
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ namespace CONTROLADOR
 
     public class ConfigGB
     {
-        public ConfigMedidaGB[] medidas = new ConfigMedidaGB[0];
+        public ConfigMedidaGB[] medidas;
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ namespace CONTROLADOR
         public int valimMin;
         public int valimMax;
         public bool temModTrif;
-        public ConfigMedidaLC[] medidas = new ConfigMedidaLC[0];
+        public ConfigMedidaLC[] medidas;
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ namespace CONTROLADOR
     public class ConfigTF
     {
         public int formaControle;
-        public ConfigMedidaTF[] medidas = new ConfigMedidaTF[0];
+        public ConfigMedidaTF[] medidas;
     }
 
     /// <summary>

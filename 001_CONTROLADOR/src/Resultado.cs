@@ -42,11 +42,11 @@ namespace CONTROLADOR
         public DadosDigitados dadosDigitados = new DadosDigitados();
         public DadosDigitados dadosDigitadosFinal = new DadosDigitados();
 
-        public ResultadoHP resultadoHP = new ResultadoHP();
-        public ResultadoIR resultadoIR = new ResultadoIR();
-        public ResultadoGB resultadoGB = new ResultadoGB();
-        public ResultadoLC resultadoLC = new ResultadoLC();
-        public ResultadoTF resultadoTF = new ResultadoTF();
+        public ResultadoHP resultadoHP;
+        public ResultadoIR resultadoIR;
+        public ResultadoGB resultadoGB;
+        public ResultadoLC resultadoLC;
+        public ResultadoTF resultadoTF;
     }
 
     public class DadosEmpresa
@@ -93,7 +93,7 @@ namespace CONTROLADOR
     public class ResultadoHP
     {
         public int quantMedidas;
-        public ResultadoMedidaHP[] medidas = new ResultadoMedidaHP[0];
+        public ResultadoMedidaHP[] medidas;
     }
 
     public class ResultadoMedidaHP
@@ -109,7 +109,7 @@ namespace CONTROLADOR
     public class ResultadoIR
     {
         public int quantMedidas;
-        public ResultadoMedidaIR[] medidas = new ResultadoMedidaIR[0];
+        public ResultadoMedidaIR[] medidas;
     }
 
     public class ResultadoMedidaIR
@@ -125,7 +125,7 @@ namespace CONTROLADOR
     public class ResultadoGB
     {
         public int quantMedidas;
-        public ResultadoMedidaGB[] medidas = new ResultadoMedidaGB[0];
+        public ResultadoMedidaGB[] medidas;
     }
 
     public class ResultadoMedidaGB
@@ -144,7 +144,7 @@ namespace CONTROLADOR
         public int vAlimF2;
         public int vAlimF3;
         public int quantMedidas;
-        public ResultadoMedidaLC[] medidas = new ResultadoMedidaLC[0];
+        public ResultadoMedidaLC[] medidas;
     }
 
     public class ResultadoMedidaLC
@@ -164,7 +164,7 @@ namespace CONTROLADOR
     {
         public int formaControle;
         public int quantMedidas;
-        public ResultadoMedidaTF[] medidas = new ResultadoMedidaTF[0];
+        public ResultadoMedidaTF[] medidas;
     }
 
     public class ResultadoMedidaTF
