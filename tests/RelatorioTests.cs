@@ -161,7 +161,8 @@ public class RelatorioTests
 
     /// <summary>
     /// The borders of a row are drawn with the height that it counts, so each reading, the last
-    /// line of its row, must lie within the row's left border.
+    /// line of its row, must lie within the last line of the row's left border. The instructions
+    /// are shown and empty, so they take no line.
     /// </summary>
     [Fact]
     public void LinhasDeConfiguracaoCabemNaBordaDaLinha()
@@ -169,6 +170,7 @@ public class RelatorioTests
         string pasta = Relatorio.NovaPasta();
         var ensaio = Relatorio.Ensaio(pasta, 1);
         ensaio.gravacaoResultados.PDFmostraConfig = true;
+        ensaio.gravacaoResultados.PDFmostraInstru = true;
         ensaio.configLC.temModTrif = true;
         ensaio.configTF.medidas[0] = new ConfigMedidaTF { pat_min = 50, pat_max = 150, pap_min = 60, pap_max = 200 };
         var resultado = new Resultado
@@ -188,7 +190,7 @@ public class RelatorioTests
             var leituras = pagina.GetWords().Where(w => w.Text.StartsWith("Leitura")).ToList();
             Assert.Equal(2, leituras.Count);
             foreach (var leitura in leituras)
-                Assert.Contains(bordas, b => b.Bottom < leitura.BoundingBox.Bottom && b.Top > leitura.BoundingBox.Top);
+                Assert.Contains(bordas, b => b.Bottom < leitura.BoundingBox.Bottom && b.Bottom > leitura.BoundingBox.Bottom - 15 && b.Top > leitura.BoundingBox.Top);
         }
     }
 }

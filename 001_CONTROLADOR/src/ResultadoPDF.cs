@@ -616,14 +616,16 @@ namespace CONTROLADOR
             {
                 if (imprime && sucesso)
                 {
-                    System.Diagnostics.Process p = new System.Diagnostics.Process();
-                    p.StartInfo = new System.Diagnostics.ProcessStartInfo
+                    using (System.Diagnostics.Process p = new System.Diagnostics.Process())
                     {
-                        CreateNoWindow = true,
-                        Verb = "print",
-                        FileName = nomeArq
-                    };
-                    p.Start();
+                        p.StartInfo = new System.Diagnostics.ProcessStartInfo
+                        {
+                            CreateNoWindow = true,
+                            Verb = "print",
+                            FileName = nomeArq
+                        };
+                        p.Start();
+                    }
                 }
             }
             catch (Exception e)
@@ -672,10 +674,11 @@ namespace CONTROLADOR
                 if (mostraObs)
                     if (!string.IsNullOrEmpty(ensaio.configHP.medidas[i].observacao))
                         lines++;
-                if (mostraInstru)
+                if (mostraInstru && !string.IsNullOrEmpty(ensaio.configHP.medidas[i].instrucao))
                 {
                      // 341 pt is the wrap width used by insereInstrucao. Text that fits takes
-                     // label + 1 line, anything wider takes label + 2.
+                     // label + 1 line, anything wider takes label + 2. Empty text takes none, as
+                     // insereInstrucao draws nothing for it.
                      if (gfx.MeasureString(ensaio.configHP.medidas[i].instrucao, fontInstrucao).Width <= 341)
                         lines += 2;
                      else
@@ -777,7 +780,7 @@ namespace CONTROLADOR
                 if (mostraObs)
                     if (!string.IsNullOrEmpty(ensaio.configIR.medidas[i].observacao))
                         lines++;
-                if (mostraInstru)
+                if (mostraInstru && !string.IsNullOrEmpty(ensaio.configIR.medidas[i].instrucao))
                 {
                     if (gfx.MeasureString(ensaio.configIR.medidas[i].instrucao, fontInstrucao).Width <= 341)
                         lines += 2;
@@ -875,7 +878,7 @@ namespace CONTROLADOR
                 if (mostraObs)
                     if (!string.IsNullOrEmpty(ensaio.configGB.medidas[i].observacao))
                         lines++;
-                if (mostraInstru)
+                if (mostraInstru && !string.IsNullOrEmpty(ensaio.configGB.medidas[i].instrucao))
                 {
                     if (gfx.MeasureString(ensaio.configGB.medidas[i].instrucao, fontInstrucao).Width <= 341)
                         lines += 2;
@@ -1014,7 +1017,7 @@ namespace CONTROLADOR
                     if (resultado.testador != 105 && resultado.testador != 54 && ensaio.configLC.temModTrif)
                         lines++;
                 }
-                if (mostraInstru)
+                if (mostraInstru && !string.IsNullOrEmpty(ensaio.configLC.medidas[i].instrucao))
                 {
                     if (gfx.MeasureString(ensaio.configLC.medidas[i].instrucao, fontInstrucao).Width <= 341)
                         lines += 2;
@@ -1157,7 +1160,7 @@ namespace CONTROLADOR
                     else
                         lines += 3;
                 }
-                if (mostraInstru)
+                if (mostraInstru && !string.IsNullOrEmpty(ensaio.configTF.medidas[i].instrucao))
                 {
                     if (gfx.MeasureString(ensaio.configTF.medidas[i].instrucao, fontInstrucao).Width <= 341)
                         lines += 2;
