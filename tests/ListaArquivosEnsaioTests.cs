@@ -18,8 +18,7 @@ public class ListaArquivosEnsaioTests
     [Fact]
     public void ListaOsArquivosDaPastaEDuploCliqueEscolheUm()
     {
-        string pasta = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Directory.CreateDirectory(pasta);
+        string pasta = Relatorio.NovaPasta();
         File.WriteAllText(Path.Combine(pasta, "HG371.xml"), "");
         File.WriteAllText(Path.Combine(pasta, "HP5kV.ens"), "");
         Program.pastaArquivosConfiguracao = pasta;
