@@ -497,7 +497,7 @@ namespace CONTROLADOR
 
                 // Records whether any typed-in field was printed, so a spacer is added before the
                 // final verdict only in that case.
-                bool fs = false;
+                bool mostrouDadosDigitados = false;
 
                 // Both typed-in field sets have six slots. Only the slots flagged in mostrar are
                 // printed, in slot order.
@@ -516,7 +516,7 @@ namespace CONTROLADOR
 
                         offset += 20;
 
-                        fs = true;
+                        mostrouDadosDigitados = true;
                     }
                 }
 
@@ -535,11 +535,11 @@ namespace CONTROLADOR
 
                         offset += 20;
 
-                        fs = true;
+                        mostrouDadosDigitados = true;
                     }
                 }
 
-                if (fs)
+                if (mostrouDadosDigitados)
                     offset += 20;
 
                 gfx.DrawLine(penTabela, 50, offset, 545, offset);
