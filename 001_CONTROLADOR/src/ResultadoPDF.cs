@@ -53,10 +53,10 @@ namespace CONTROLADOR
         /// </summary>
         int lineHeight = 15;
         /// <summary>
-        /// Despite the note, offset is the current y coordinate in PDF points, not a line count.
-        /// Every draw call writes at offset and then moves it down.
+        /// Current y coordinate in PDF points. Every draw call writes at offset and then moves it
+        /// down.
         /// </summary>
-        int offset; // offset em linhas
+        int offset; // offset em pontos
 
         bool mostraConfig;
         bool mostraInstru;
@@ -1379,7 +1379,7 @@ namespace CONTROLADOR
 
         /// <summary>
         /// Splits the text into at most two lines of 341 pt, cutting one character at a time.
-        /// Anything past the second line is dropped. Empty or null-free empty text draws nothing,
+        /// Anything past the second line is dropped. Empty text draws nothing,
         /// not even the label.
         /// </summary>
         private void insereInstrucao(string instrucao)
