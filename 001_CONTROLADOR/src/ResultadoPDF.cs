@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Serilog;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
-using System.Linq;
 
 // 28mar23 modificado para suportar novo ensaio Rigidez Dielétrica
 // 12mar24 inclui mensagem de erro se não tem acesso de escrita no diretório do resultado
@@ -1368,7 +1367,7 @@ namespace CONTROLADOR
         /// </summary>
         private void insereNumeracao()
         {
-            int totalPaginas = pages.Count() + 1;
+            int totalPaginas = pages.Count + 1;
             int i;
 
             for(i = 0; i < totalPaginas-1; i++)
@@ -1384,10 +1383,9 @@ namespace CONTROLADOR
         /// </summary>
         private void insereInstrucao(string instrucao)
         {
-            string str1 = "";
+            string str1 = instrucao;
             string str2 = "";
 
-            str1 = instrucao;
             while (gfx.MeasureString(str1, fontInstrucao).Width > 341)
                 str1 = str1.Substring(0, str1.Length - 1);
 
