@@ -23,12 +23,12 @@ namespace editor
             {
                 var lResults = Directory.GetFiles(Program.pastaArquivosConfiguracao);
 
-                foreach (string l in lResults)
+                foreach (string lArquivo in lResults)
                 {
-                    ListViewItem lNovoItem = new ListViewItem(Path.GetFileNameWithoutExtension(l));
+                    ListViewItem lNovoItem = new ListViewItem(Path.GetFileNameWithoutExtension(lArquivo));
                     // The full path is kept in Tag; the shown text drops the extension, so files
                     // differing only by extension look alike.
-                    lNovoItem.Tag = l;
+                    lNovoItem.Tag = lArquivo;
                     this.listViewArquivos.Items.Add(lNovoItem);
                 }
             }
